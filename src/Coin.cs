@@ -81,6 +81,8 @@ public class Coin : MonoBehaviour {
 
 		// Runs once for every kind, after the value has been added.
 		gameController.GetComponent<GameControllerScript>().getCoin();
+		showGetEffect();
+		Destroy(gameObject);
 
 	}
 

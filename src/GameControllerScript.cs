@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using System;
@@ -651,6 +652,15 @@ public class GameControllerScript : MonoBehaviour
 
         }
 
+
+        //時間経過でフィーバーボタンを再表示
+        if (!isFeverOK && DateTime.UtcNow - feverSpanTime >= TimeSpan.FromSeconds(FEVER_SPAN_TIME))
+        {
+            isFeverOK = true;
+            feverButton.SetActive(true);
+            feverBtnFade(1.0f);
+            feverButton.GetComponent<Button>().interactable = true;
+        }
 
         //チュートリアルステージアップ
         if ((int)tutorialStage < (int)TUTORIAL_NAME.TUTORIAL_FINISHED)
