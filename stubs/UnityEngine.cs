@@ -118,6 +118,9 @@ namespace UnityEngine {
 		public T GetComponent<T>() where T : class {
 			return components.OfType<T>().FirstOrDefault();
 		}
+		public T[] GetComponents<T>() where T : class {
+			return components.OfType<T>().ToArray();
+		}
 		public Component AddComponent(Type type) {
 			var c = (Component)Activator.CreateInstance(type);
 			c.gameObject = this;
