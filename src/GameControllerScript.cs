@@ -561,7 +561,7 @@ public class GameControllerScript : MonoBehaviour
             {
 
                 TimeSpan reSpawn = TimeSpan.FromSeconds(CAPSULE_RESPAWN_TIME) - (DateTime.UtcNow - capsuleSapwnTime);
-                remainLabelGF.GetComponent<UILabel>().text = reSpawn.Minutes.ToString() + ":" + reSpawn.Seconds.ToString("00");
+                remainLabelGF.GetComponent<UILabel>().text = ((int)reSpawn.TotalMinutes).ToString() + ":" + reSpawn.Seconds.ToString("00");
 
                 if (System.DateTime.UtcNow - capsuleSapwnTime >= TimeSpan.FromSeconds(CAPSULE_RESPAWN_TIME))
                 {
