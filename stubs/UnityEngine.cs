@@ -52,7 +52,7 @@ namespace UnityEngine {
 			foreach (var b in Live().Where(b => b.enabled && !b.started)) {
 				b.started = true; b.Call("Start");
 			}
-			foreach (var b in Live().Where(b => b.enabled && b.started && !b.destroyed)) b.Call("Update");
+			foreach (var b in Live().Where(b => b.enabled && b.started)) b.Call("Update");
 			foreach (var t in timers.Where(t => t.due <= time + 1e-6 && t.ready()).ToList()) {
 				if (t.owner.destroyed || t.step()) timers.Remove(t);
 			}
