@@ -143,8 +143,7 @@ namespace UnityEngine {
 				var ps = m.GetParameters();
 				object[] args = ps.Length == 0 ? null : new[] { value == null || ps[0].ParameterType.IsInstanceOfType(value)
 					? value : Convert.ChangeType(value, ps[0].ParameterType) };
-				try { m.Invoke(b, args); }
-				catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+				m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, args, null);
 			}
 			return found;
 		}
@@ -196,8 +195,7 @@ namespace UnityEngine {
 		internal void Call(string method) {
 			var m = World.Method(GetType(), method, 0);
 			if (m == null) return;
-			try { m.Invoke(this, null); }
-			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+			m.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
 		}
 
 		internal override Component Copy() {
