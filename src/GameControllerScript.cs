@@ -15,7 +15,7 @@ public class GameControllerScript : MonoBehaviour
 {
     public static int PLAY_COST = 2;
 
-	public static int PAGE_RATE;
+	public static int PAGE_RATE = 20;
     public static int MAX_PAGE = 14;
 
     public static int MAX_SAME = 1450;
@@ -1768,6 +1768,7 @@ public class GameControllerScript : MonoBehaviour
                         if (childObj.GetComponent<Capsule>().isBonusCapsule == false)
                         {
                             childObj.GetComponent<Capsule>().isBonusCapsule = true;
+                            numOfBonusCapsule = numOfBonusCapsule + 1;
                             val = val - 1;
                         }
                     }
@@ -1823,6 +1824,7 @@ public class GameControllerScript : MonoBehaviour
 
             //名前を変えてループから除外
             capsule.name = "Capsule(ejected)";
+            mainCameraScript.isInPlay = true;
 
             //数を減らす
 

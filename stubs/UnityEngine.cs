@@ -141,8 +141,9 @@ namespace UnityEngine {
 				if (m == null) continue;
 				found = true;
 				var ps = m.GetParameters();
-				object[] args = ps.Length == 0 ? null : new[] { value == null || ps[0].ParameterType.IsInstanceOfType(value)
-					? value : Convert.ChangeType(value, ps[0].ParameterType) };
+				var type = ps.Length == 0 ? null : ps[0].ParameterType;
+				object[] args = type == null ? null : new[] { value == null || type.IsInstanceOfType(value) ? value
+					: type.IsEnum ? Enum.ToObject(type, Convert.ToInt64(value)) : Convert.ChangeType(value, type) };
 				m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, args, null);
 			}
 			return found;

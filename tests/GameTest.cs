@@ -10,6 +10,12 @@ using Xunit;
 public abstract class GameTest {
 	protected readonly GameControllerScript gc;
 	protected readonly MainCameraScript cam;
+	/// <summary>The game's own PAGE_RATE, kept before the tests fix the draws.</summary>
+	protected static readonly int gamePageRate;
+
+	static GameTest() {
+		gamePageRate = GameControllerScript.PAGE_RATE;
+	}
 
 	protected GameTest() {
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "capsuletoy-tests");

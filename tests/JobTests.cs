@@ -94,7 +94,7 @@ public class JobTests : GameTest {
 		PlayOne();
 		World.Run(3);
 		Send(gc.gameObject, "hideItems");
-		World.Run(0.2);
+		World.Run(0.6);
 		var demo = cam.demoPanel.GetComponent<DemoPanelScript>();
 		Assert.Equal("Comic/comic001", demo.demoPic.GetComponent<UI2DSprite>().sprite2D.name);
 		Assert.True(demo.buttonPanel.activeSelf);
@@ -150,6 +150,7 @@ public class JobTests : GameTest {
 		var label = gc.mesWindow.GetComponent<MesWindow>().messageLabel;
 		Send(gc.gameObject, "addBonusCapsule", 2);
 		Assert.Equal(2, Capsules().Count(c => c.GetComponent<Capsule>().isBonusCapsule));
+		Assert.Equal(2, gc.numOfBonusCapsule);
 		Assert.StartsWith("- 当たりカプセル -", Text(label));
 		label.GetComponent<UILabel>().text = "";
 		UnityEngine.Object.Destroy(Capsules()[0]);
@@ -163,6 +164,11 @@ public class JobTests : GameTest {
 		for (int i = 1; i < 15; i++) gc.isHaveItem[i] = 1;
 		PlayOne();
 		Assert.Equal(14, gc.gettingItemNoInSeries);
+
+		// Two turned and one added, less the one opened, glow again at the next start.
+		var next = Scene.Build();
+		World.Run(5);
+		Assert.Equal(2, next.capsulesArea.transform.Cast<Transform>().Count(t => t.GetComponent<Capsule>().isBonusCapsule));
 	}
 
 	[Fact]
@@ -202,6 +208,9 @@ public class JobTests : GameTest {
 		World.Run(5);
 		gc.numOfGetCapsule = gc.numOfUnlockExp[1] - 1;
 		PlayOne();
+		World.Run(3);
+		Assert.Equal(0, gc.lockLevel);
+		Send(gc.getItem, "itemWindowClose");
 		World.Run(0.5);
 		Assert.Equal(1, gc.lockLevel);
 		Assert.Equal(1, PlayerPrefs.GetInt("LOCKLEVEL"));

@@ -38,6 +38,16 @@ public class RuleTests : GameTest {
 			gc.isHaveItem[item.itemNo]++;
 		}
 		Assert.Contains(gc.isHaveItem.Skip(16).Take(15), n => n > 0);
+
+		// At the game's own rate, draws past the fixed start bring story pages.
+		GameControllerScript.PAGE_RATE = gamePageRate;
+		int pages = 0;
+		for (int i = 0; i < 100; i++) {
+			gc.setGettingItemNo(false);
+			if (gc.gettingItemNoInSeries == -1) pages++;
+			else gc.isHaveItem[gc.itemDataInSeries[gc.gettingItemNoInSeries].itemNo]++;
+		}
+		Assert.NotEqual(0, pages);
 	}
 
 	[Fact]
