@@ -6,7 +6,7 @@ public class BackCharFader : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-	
+		alpha = gameObject.GetComponent<SpriteRenderer>().color.a;
 	}
 	
 	// Update is called once per frame
@@ -15,13 +15,10 @@ public class BackCharFader : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Fades from 0 up to the alpha the sprite had when this is called, over 3 seconds, with the
-	/// tint fixed at 0.5 grey.
+	/// Fades from 0 up to the alpha the sprite had at Start, over 3 seconds, with the tint fixed
+	/// at 0.5 grey.
 	/// </summary>
 	public void fadeIn() {
-		alpha = gameObject.GetComponent<SpriteRenderer>().color.a;
-		// alpha is read before it is zeroed. A call during a fade takes the partial value as its
-		// target.
 		gameObject.GetComponent<SpriteRenderer>().color = new Color(0.5f, 0.5f, 0.5f, 0.0f);
 		iTween.ValueTo(gameObject, iTween.Hash("from", 0.0f, "to", alpha, "time", 3.0f, "onupdate", "charFade", "easetype", iTween.EaseType.linear));
 	}

@@ -456,14 +456,14 @@ public class JobTests : GameTest {
 		var chars = GameObject.Find("BackChars");
 		var sprites = chars.transform.Cast<Transform>().Select(t => t.GetComponent<SpriteRenderer>()).ToArray();
 		foreach (var s in sprites) s.gameObject.SetActive(true);
+		World.Step();
 		Send(chars, "fadeOutChars");
 		World.Run(3.1);
 		Assert.All(sprites, s => Assert.Equal(0f, s.color.a));
-		foreach (var s in sprites) s.color = new Color(1, 1, 1, 0.8f);
 		Send(chars, "fadeInChars");
 		Assert.All(sprites, s => Assert.True(s.color.a < 0.1f));
 		World.Run(3.1);
-		Assert.All(sprites, s => Assert.Equal(0.8f, s.color.a));
+		Assert.All(sprites, s => Assert.Equal(1f, s.color.a));
 	}
 
 	[Fact]
