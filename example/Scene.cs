@@ -141,7 +141,7 @@ public static class Scene {
 		gc.buttonBlocker = Hidden("buttonBlocker", gc.UIRoot);
 		gc.hazureButton = Hidden("hazureButton", gc.UIRoot);
 		gc.presentButton = Obj("presentButton", gc.UIRoot);
-		gc.feverButton = Obj("FeverButton", gc.UIRoot, typeof(Button), typeof(CanvasGroup), typeof(FeverButtonManager));
+		gc.feverButton = Hidden("FeverButton", gc.UIRoot, typeof(Button), typeof(CanvasGroup), typeof(FeverButtonManager));
 		gc.feverButton.GetComponent<FeverButtonManager>().gameController = gc.gameObject;
 		gc.feverNyanko = Obj("feverNyanko", null, typeof(SpriteRenderer));
 		var gfWindow = Hidden("GameFeatWindow", gc.UIRoot);

@@ -295,6 +295,7 @@ public class JobTests : GameTest {
 	[Fact]
 	public void FeverTurnsEveryCapsuleBonusAndTheButtonComesBack() {
 		World.Run(5);
+		Assert.True(gc.feverButton.activeSelf);
 		UnityEngine.Object.Destroy(Capsules()[0]);
 		gc.numOfCapsule = 4;
 		Send(gc.gameObject, "pushFeverBtn");
@@ -305,11 +306,14 @@ public class JobTests : GameTest {
 		Assert.All(Capsules(), c => Assert.True(c.GetComponent<Capsule>().isBonusCapsule));
 		Assert.False(gc.feverButton.activeSelf);
 
-		gc.FEVER_SPAN_TIME = 0;
+		var next = Scene.Build();
+		World.Run(1);
+		Assert.False(next.feverButton.activeSelf);
+		next.FEVER_SPAN_TIME = 0;
 		World.Step();
-		Assert.True(gc.feverButton.activeSelf);
-		Assert.Equal(1f, gc.feverButton.GetComponent<CanvasGroup>().alpha);
-		Assert.True(gc.feverButton.GetComponent<Button>().interactable);
+		Assert.True(next.feverButton.activeSelf);
+		Assert.Equal(1f, next.feverButton.GetComponent<CanvasGroup>().alpha);
+		Assert.True(next.feverButton.GetComponent<Button>().interactable);
 	}
 
 	[Fact]
