@@ -229,8 +229,8 @@ public static class Scene {
 		getItem.collectWindow = cw;
 
 		// The comic panel
-		var demo = Add<DemoPanelScript>("DemoPanel", gc.UIRoot);
-		var d = demo.gameObject;
+		var d = Hidden("DemoPanel", gc.UIRoot, typeof(DemoPanelScript));
+		var demo = d.GetComponent<DemoPanelScript>();
 		demo.gameController = gc.gameObject;
 		demo.buttonPanel = Obj("buttonPanel", d);
 		demo.demoPic = Obj("demoPic", d, typeof(UI2DSprite));

@@ -188,7 +188,11 @@ public class DemoPanelScript : MonoBehaviour {
 	}
 	/** デモ背景の非表示 **/
 	public void BackFadeOut(){
-		iTween.ValueTo(gameObject, iTween.Hash("from",0.5f,"to",0f,"time",1f,"onupdate","BackFade","easetype",iTween.EaseType.linear));
+		iTween.ValueTo(gameObject, iTween.Hash("from",0.5f,"to",0f,"time",1f,"onupdate","BackFade","oncomplete","BackFadeOutEnd","easetype",iTween.EaseType.linear));
+	}
+	/** デモパネルを閉じる **/
+	private void BackFadeOutEnd(){
+		gameObject.SetActive(false);
 	}
 	private void BackFade(float val){
 		demoBack.GetComponent<UIWidget>().color = new Color(1f,1f,1f,val);

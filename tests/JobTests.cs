@@ -250,9 +250,9 @@ public class JobTests : GameTest {
 	[Fact]
 	public void TheComicOpensTheNewestEpisodeAndItsButtonsMove() {
 		World.Step();
-		var demo = GameObject.Find("DemoPanel").GetComponent<DemoPanelScript>();
+		var demo = cam.demoPanel.GetComponent<DemoPanelScript>();
 		gc.numOfGetSame = 2 * GameControllerScript.DEMO_RATE;
-		Send(demo.gameObject, "StartDemo", 0);
+		Send(cam.gameObject, "showAlienkDemo");
 		Assert.Equal("Comic/comic003", demo.demoPic.GetComponent<UI2DSprite>().sprite2D.name);
 		Assert.True(demo.pageButton[0].GetComponent<UIButton>().isEnabled);
 		Assert.False(demo.pageButton[2].GetComponent<UIButton>().isEnabled);
@@ -269,6 +269,12 @@ public class JobTests : GameTest {
 		for (int i = 0; i < 7; i++) Send(demo.gameObject, "PushLButton");
 		Assert.Equal("1", Text(demo.pageText[0]));
 		Assert.False(demo.LButton.activeSelf);
+
+		Send(demo.gameObject, "EndDemoGif");
+		World.Run(1.1);
+		Assert.False(demo.gameObject.activeSelf);
+		Send(cam.gameObject, "showAlienkDemo");
+		Assert.True(demo.gameObject.activeSelf);
 	}
 
 	[Fact]
