@@ -529,7 +529,7 @@ public class GameControllerScript : MonoBehaviour
             mainCameraScript.isNotificationPermitted = UniLocalNotification.IsLocalNotificationPermitted();
         }
 
-        nextItemNo = 0;
+        nextItemNo = PlayerPrefs.GetInt("NEXTITEMNO", 0);
 
         //***************************************************************
        
@@ -641,7 +641,7 @@ public class GameControllerScript : MonoBehaviour
 
                     reSpawn -= TimeSpan.FromSeconds(COIN_RESPAWN_TIME);
 
-                    lastDateTime = System.DateTime.UtcNow;
+                    lastDateTime += TimeSpan.FromSeconds(COIN_RESPAWN_TIME);
                 }
 
            

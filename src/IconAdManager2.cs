@@ -15,6 +15,7 @@ public class IconAdManager2 : MonoBehaviour {
 	private List<IconData> iconData = new List<IconData>();
 	private int iconNo = -1;
 	private int numOfLine = -1;
+	private Sprite loadedSprite;
 	public string default_iOS_URL;
 	public string default_Android_URL;
 	public int reflashTime;
@@ -67,9 +68,14 @@ public class IconAdManager2 : MonoBehaviour {
 		WWW www = new WWW(iconData[iconNo].iconURL + "?p=" + DateTime.Now.ToString("yyMMddHHmmssfff"));
 		yield return www;
 		if (www.error == null) {
+			if (loadedSprite != null) {
+				Destroy (loadedSprite.texture);
+				Destroy (loadedSprite);
+			}
 			Texture2D texture = www.texture;
 			Sprite leftSprite = Sprite.Create(texture,new Rect(0.0f,0.0f,texture.width,texture.height),new Vector2(0.5f,0.5f));
 			iconImage.GetComponent<UI2DSprite> ().sprite2D = leftSprite;
+			loadedSprite = leftSprite;
 			iconImage.SetActive (true);
 			iconText.GetComponent<UILabel> ().text = iconData [iconNo].text.Replace ("#", "\n");
 			iconText.SetActive (true);

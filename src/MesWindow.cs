@@ -26,8 +26,7 @@ public class MesWindow : MonoBehaviour {
 		this.openMesWindow("「" + 
 		                   this.collectWindow.GetComponent<CollectWindow>().getpageTitle(lockLevel) + 
 		                   "」の\nもちぱんが開放されたよ！");
-		// Each call schedules its own close. A close still pending from an earlier message fires
-		// anyway and can shut a newer message early.
+		// Each call schedules its own close; opening a message cancels a close still pending.
 		this.Invoke("closeMesWindow", 3.0f);
 	}
 
@@ -53,6 +52,7 @@ public class MesWindow : MonoBehaviour {
 	}
 
 	public void openMesWindow(string mes){
+		this.CancelInvoke("closeMesWindow");
 		this.messageLabel.GetComponent<UILabel>().text = mes;
 		this.soundController.GetComponent<SoundController>().playSE(this.buttonPushSE);
 		// Opening grows the window to a scale of (5,5,1).

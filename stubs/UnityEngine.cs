@@ -25,6 +25,7 @@ namespace UnityEngine {
 			public MonoBehaviour owner;
 			public Func<bool> step; // true when finished
 			public Func<bool> ready = () => true;
+			public string method; // set by Invoke
 		}
 
 		public static void Log(string what) { events.Add(what); }
@@ -206,7 +207,11 @@ namespace UnityEngine {
 		}
 
 		public void Invoke(string methodName, float time) {
-			World.timers.Add(new World.Timed { due = World.time + time, owner = this, step = () => { Call(methodName); return true; } });
+			World.timers.Add(new World.Timed { due = World.time + time, owner = this, method = methodName, step = () => { Call(methodName); return true; } });
+		}
+
+		public void CancelInvoke(string methodName) {
+			World.timers.RemoveAll(t => t.owner == this && t.method == methodName);
 		}
 
 		public Coroutine StartCoroutine(string methodName) {
