@@ -88,7 +88,7 @@ public class CollectWindow : MonoBehaviour {
 		for(var i = 0; i < 15; i++){
 			
 			var itemNoInPage = PAGE * 15 + i;
-			keyHolder = (GameObject) Instantiate(keyHolderPrefab);
+			keyHolder = Instantiate(keyHolderPrefab);
 			// Kept inactive while parented, jointed and skinned, then switched on below.
 			keyHolder.SetActive(false);
 			keyHolder.transform.parent = transform;
@@ -97,14 +97,14 @@ public class CollectWindow : MonoBehaviour {
 			// The chain hangs from this object's Rigidbody, so the window needs one.
 			hingeJoint.connectedBody = GetComponent<Rigidbody>();
 			keyHolder.transform.localScale = new Vector3(0.068f,0.068f,0);
-			keyHolder.GetComponent<SpriteRenderer>().sprite = (Sprite)Resources.Load<Sprite>("Image/pinOrange");
+			keyHolder.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Image/pinOrange");
 			keyHolder.transform.localPosition = new Vector3(gameController.GetComponent<GameControllerScript>().itemDataInSeries[itemNoInPage].posX ,gameController.GetComponent<GameControllerScript>().itemDataInSeries[itemNoInPage].posY ,0);
 			GameObject keyHolderPic = keyHolder.transform.Find("chainBase/KeyHolderBack/KeyHolderPic").gameObject;
 			GameObject keyHolderBase = keyHolder.transform.Find("chainBase/KeyHolderBack/KeyHolderPic/KeyHolderBase").gameObject;
 			// Sprite names are 1-based and three digits, so item 34 loads "Dots/035" and
 			// "Dots/035_d".
-			keyHolderPic.GetComponent<SpriteRenderer>().sprite = (Sprite)Resources.Load<Sprite>("Dots/"+((itemNoInPage+1).ToString("D3")));
-			keyHolderBase.GetComponent<SpriteRenderer>().sprite = (Sprite)Resources.Load<Sprite>("Dots/"+((itemNoInPage+1).ToString("D3"))+"_d");
+			keyHolderPic.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Dots/"+((itemNoInPage+1).ToString("D3")));
+			keyHolderBase.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Dots/"+((itemNoInPage+1).ToString("D3"))+"_d");
 			
 			GameObject keyHolderBack = keyHolder.transform.Find("chainBase/KeyHolderBack").gameObject;
 			keyHolderBack.GetComponent<KeyHolderback>().itemNoInSeries = itemNoInPage;
@@ -309,7 +309,7 @@ public class CollectWindow : MonoBehaviour {
 	private void showUnlockEffect(GameObject obj){
 		// Spawned at the lock's world position. Each child is expected to carry a ParticleSystem
 		// with a Renderer.
-		GameObject unLockEffect = (GameObject)Instantiate(unlockParticle);
+		GameObject unLockEffect = Instantiate(unlockParticle);
 		unLockEffect.transform.position = new Vector3(obj.transform.position.x,obj.transform.position.y,obj.transform.position.z);
 		unLockEffect.SetActive(true);
 		for(var i = 0;i<unLockEffect.transform.childCount;i++){

@@ -47,7 +47,7 @@ public class DemoPanelScript : MonoBehaviour {
 		demoNo = no;
 		// Episodes 1 to 5 fall on page 0, and episodes 6 to 10 on page 1.
 		pageNo = (demoNo-1) / 5;
-		demoPic.GetComponent<UI2DSprite>().sprite2D = (Sprite)Resources.Load<Sprite>("Comic/comic" + demoNo.ToString("D3"));
+		demoPic.GetComponent<UI2DSprite>().sprite2D = Resources.Load<Sprite>("Comic/comic" + demoNo.ToString("D3"));
 		SetButtons();
 	}
 	private void SetButtons(){

@@ -663,7 +663,7 @@ public class GameControllerScript : MonoBehaviour
         }
 
         //チュートリアルステージアップ
-        if ((int)tutorialStage < (int)TUTORIAL_NAME.TUTORIAL_FINISHED)
+        if (tutorialStage < TUTORIAL_NAME.TUTORIAL_FINISHED)
         {
             showTutorial();
         }
@@ -696,21 +696,21 @@ public class GameControllerScript : MonoBehaviour
         switch (tutorialStage)
         {
             case TUTORIAL_NAME.INSERT_COIN:
-                tutorialObj = Instantiate((GameObject)tutorial1Prefab);
+                tutorialObj = Instantiate(tutorial1Prefab);
                 tutorialObj.SetActive(true);
                 tutorialStage = TUTORIAL_NAME.INSERT_COIN_AFTER;
                 break;
             case TUTORIAL_NAME.INSERT_COIN_AFTER:
                 break;
             case TUTORIAL_NAME.ROTATE_LEVER:
-                tutorialObj = Instantiate((GameObject)tutorial2Prefab);
+                tutorialObj = Instantiate(tutorial2Prefab);
                 tutorialObj.SetActive(true);
                 tutorialStage = TUTORIAL_NAME.ROTATE_LEVER_AFTER;
                 break;
             case TUTORIAL_NAME.ROTATE_LEVER_AFTER:
                 break;
             case TUTORIAL_NAME.GET_CAPSULE:
-                tutorialObj = Instantiate((GameObject)tutorial3Prefab);
+                tutorialObj = Instantiate(tutorial3Prefab);
                 tutorialObj.SetActive(true);
                 tutorialStage = TUTORIAL_NAME.GET_CAPSULE_AFTER;
                 break;
@@ -719,14 +719,14 @@ public class GameControllerScript : MonoBehaviour
             case TUTORIAL_NAME.ITEM_DISC_SHOWING:
                 break;
             case TUTORIAL_NAME.CHENGE_SCENE:
-                tutorialObj = Instantiate((GameObject)tutorial4Prefab);
+                tutorialObj = Instantiate(tutorial4Prefab);
                 tutorialObj.SetActive(true);
                 tutorialStage = TUTORIAL_NAME.CHENGE_SCENE_AFTER;
                 break;
             case TUTORIAL_NAME.CHENGE_SCENE_AFTER:
                 break;
             case TUTORIAL_NAME.GET_COIN:
-                tutorialObj = Instantiate((GameObject)tutorial5Prefab);
+                tutorialObj = Instantiate(tutorial5Prefab);
                 tutorialObj.SetActive(true);
                 tutorialStage = TUTORIAL_NAME.GET_COIN_AFTER;
                 break;
@@ -1099,7 +1099,7 @@ public class GameControllerScript : MonoBehaviour
 
             
 
-            GameObject capsule = (GameObject)Instantiate(capsulePrefab);
+            GameObject capsule = Instantiate(capsulePrefab);
             capsule.transform.position = new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(2, 2.1f), 0);
             capsule.transform.eulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(0, 360f));
             capsule.GetComponent<Capsule>().capsleKind = (Capsule.CAPSULE_KIND)UnityEngine.Random.Range(0, 6);
@@ -1152,7 +1152,7 @@ public class GameControllerScript : MonoBehaviour
 
             soundController.GetComponent<SoundController>().playSE(coinSpawnSE);
 
-            GameObject coin = (GameObject)Instantiate(coinPrefab);
+            GameObject coin = Instantiate(coinPrefab);
 
             //位置、種類を設定
             coin.transform.position = new Vector3(UnityEngine.Random.Range(-1.8f, 1.8f), UnityEngine.Random.Range(-5f, -7.8f), 0);
@@ -1174,7 +1174,7 @@ public class GameControllerScript : MonoBehaviour
 
 	public void redropCoin()
 	{
-        GameObject coin = (GameObject)Instantiate(coinPrefab);
+        GameObject coin = Instantiate(coinPrefab);
 
 		//位置、種類を設定
 		coin.transform.position = new Vector3(UnityEngine.Random.Range(-1.8f, 1.8f), UnityEngine.Random.Range(-5f, -7.8f), 0);
@@ -1739,7 +1739,7 @@ public class GameControllerScript : MonoBehaviour
             for (int i = 0; i < val; i++)
             {
 
-                GameObject capsule = (GameObject)Instantiate(capsulePrefab);
+                GameObject capsule = Instantiate(capsulePrefab);
                 capsule.transform.position = new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(2, 2.1f), 0);
                 capsule.transform.eulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(0, 360f));
                 capsule.GetComponent<Capsule>().capsleKind = (Capsule.CAPSULE_KIND)UnityEngine.Random.Range(0, 6);
@@ -2046,7 +2046,7 @@ public class GameControllerScript : MonoBehaviour
     void showPuffEffect()
     {
 
-        GameObject effect = (GameObject)Instantiate(puffParticle);
+        GameObject effect = Instantiate(puffParticle);
         effect.transform.position = ejectedCapsule.transform.position;
 
     }
@@ -2073,7 +2073,7 @@ public class GameControllerScript : MonoBehaviour
         }
 
 
-        GameObject effect = (GameObject)Instantiate(starParticle[effectNum]);
+        GameObject effect = Instantiate(starParticle[effectNum]);
         effect.transform.position = ejectedCapsuleInside.transform.position;
 
 
@@ -2275,7 +2275,7 @@ public class GameControllerScript : MonoBehaviour
 
         isCoupsuleReward = true;
 
-        GameObject effect = (GameObject)Instantiate(feverBtnEffectPrefab);
+        GameObject effect = Instantiate(feverBtnEffectPrefab);
         effect.transform.position = feverNyanko.transform.position;
 
 		if (mainCameraScript.scene != MainCameraScript.SCENE_NAME.COIN)
@@ -2349,7 +2349,7 @@ public class GameControllerScript : MonoBehaviour
         numOfBonusCapsule++;
 
         //カプセル変更演出
-        GameObject effect = (GameObject)Instantiate(changeParticle);
+        GameObject effect = Instantiate(changeParticle);
         effect.transform.position = obj.transform.position;
 
 
@@ -2359,7 +2359,7 @@ public class GameControllerScript : MonoBehaviour
 
     void addFlashCapsule()
     {
-        GameObject capsule = (GameObject)Instantiate(capsulePrefab);
+        GameObject capsule = Instantiate(capsulePrefab);
         capsule.transform.position = new Vector3(UnityEngine.Random.Range(-1.5f, 1.5f), UnityEngine.Random.Range(2.6f, 2.9f), 0);
         capsule.transform.eulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(0, 360f));
         capsule.GetComponent<Capsule>().capsleKind = (Capsule.CAPSULE_KIND)UnityEngine.Random.Range(0, 6);
@@ -2375,11 +2375,11 @@ public class GameControllerScript : MonoBehaviour
         numOfCapsule = numOfCapsule + 1;
 
         //カプセル変更演出
-        GameObject effect = (GameObject)Instantiate(changeParticle);
+        GameObject effect = Instantiate(changeParticle);
         effect.transform.position = capsule.transform.position;
 
         //カプセル煙演出
-        GameObject effect2 = (GameObject)Instantiate(smokeParticle);
+        GameObject effect2 = Instantiate(smokeParticle);
         effect2.transform.position = capsule.transform.position;
 
         
@@ -2392,7 +2392,7 @@ public class GameControllerScript : MonoBehaviour
     void showFireworks()
     {
 
-        GameObject effect = (GameObject)Instantiate(fireworksParticle);
+        GameObject effect = Instantiate(fireworksParticle);
         effect.transform.position = new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(3f, 4f), 0);
 
 
