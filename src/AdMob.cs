@@ -76,10 +76,7 @@ public class AdMob : MonoBehaviour {
 	}
 
 	private void RequestBanner() {
-		string bannerId = null;
-		bannerId = Android_BannerID;
-
-		bannerView = new BannerView(bannerId, AdSize.Banner, AdPosition.Bottom);
+		bannerView = new BannerView(Android_BannerID, AdSize.Banner, AdPosition.Bottom);
 		AdRequest request = new AdRequest.Builder().Build();
 		bannerView.LoadAd(request);
 	}
@@ -110,10 +107,7 @@ public class AdMob : MonoBehaviour {
 	}
 
 	private void RequestRect() {
-		string rectId = null;
-		rectId = Android_RectID;
-		
-		rectView = new BannerView(rectId, AdSize.MediumRectangle, AdPosition.Bottom);
+		rectView = new BannerView(Android_RectID, AdSize.MediumRectangle, AdPosition.Bottom);
 
 		AdRequest request = new AdRequest.Builder()
 				.Build();
@@ -140,11 +134,8 @@ public class AdMob : MonoBehaviour {
 		}
 	}
 	private void RequestRect2() {
-		string rectId = null;
-		rectId = Android_RectID2;
-		
 		// Placed at Center, while the first rectangle sits at Bottom.
-		rectView2 = new BannerView(rectId, AdSize.MediumRectangle, AdPosition.Center);
+		rectView2 = new BannerView(Android_RectID2, AdSize.MediumRectangle, AdPosition.Center);
 		
 		AdRequest request = new AdRequest.Builder()
 				.Build();
@@ -156,16 +147,13 @@ public class AdMob : MonoBehaviour {
 
 	private void  RequestRewardBasedVideo() {
 
-		string rewardUnitId = null;
-		rewardUnitId = Android_MovieID;
-			
 		AdRequest request = new AdRequest.Builder()
 				.Build();
 
 
 
 		// rewardBasedVideo stays null until RegistHandler has run.
-		rewardBasedVideo.LoadAd(request, rewardUnitId);
+		rewardBasedVideo.LoadAd(request, Android_MovieID);
 	}
 
 

@@ -832,20 +832,14 @@ public class GameControllerScript : MonoBehaviour
 
 
         //最後にコインを補充した時間を保存
-        System.DateTime temp = lastDateTime;
-        string str_lastSecond = temp.ToBinary().ToString();
-        PlayerPrefs.SetString("LASTDATETIME", str_lastSecond);
+        PlayerPrefs.SetString("LASTDATETIME", lastDateTime.ToBinary().ToString());
 
 		//最終カプセル補充時間を保存
-		temp = capsuleSapwnTime;
-		string str_lastSecond2 = temp.ToBinary().ToString();
-		PlayerPrefs.SetString("CAPSULESPAWNTIME", str_lastSecond2);
+		PlayerPrefs.SetString("CAPSULESPAWNTIME", capsuleSapwnTime.ToBinary().ToString());
 
 
         //フィーバーボタン使用時間を保存
-        temp = feverSpanTime;
-        string str_lastSecond3 = temp.ToBinary().ToString();
-        PlayerPrefs.SetString("FEVERSPANTIME", str_lastSecond3);
+        PlayerPrefs.SetString("FEVERSPANTIME", feverSpanTime.ToBinary().ToString());
 
 
 
@@ -925,9 +919,7 @@ public class GameControllerScript : MonoBehaviour
     public int getSeriesCompRate()
     {
 
-        int temp = (int)(((float)getNumberOfHavingSeries() / (float)seriesData.GetUpperBound(0)) * 100);
-
-        return temp;
+        return (int)(((float)getNumberOfHavingSeries() / (float)seriesData.GetUpperBound(0)) * 100);
 
 
 
@@ -952,9 +944,7 @@ public class GameControllerScript : MonoBehaviour
 
     public int getCompRate()
     {
-        int temp = (int)(((float)getNumberOfHavingItem() / (float)getNumberOfItem(seriesNo)) * 100);
-
-        return temp;
+        return (int)(((float)getNumberOfHavingItem() / (float)getNumberOfItem(seriesNo)) * 100);
           
 
 
@@ -985,9 +975,7 @@ public class GameControllerScript : MonoBehaviour
 
     public int getCompRate(int wantsSriesNo)
     {
-        int temp = (int)(((float)getNumberOfHavingItem(wantsSriesNo) / (float)getNumberOfItem(wantsSriesNo)) * 100);
-
-        return temp;
+        return (int)(((float)getNumberOfHavingItem(wantsSriesNo) / (float)getNumberOfItem(wantsSriesNo)) * 100);
 
 
 

@@ -101,8 +101,7 @@ public class GetItem : MonoBehaviour {
 		}
 		mainCamera.GetComponent<MainCameraScript> ().showCompMess ();
 
-		int tmp = gameController.GetComponent<GameControllerScript> ().lockLevel;
-		if (tmp < collectWindow.GetComponent<CollectWindow> ().getMaxLockLevel ()) {
+		if (gameController.GetComponent<GameControllerScript> ().lockLevel < collectWindow.GetComponent<CollectWindow> ().getMaxLockLevel ()) {
 			gameController.GetComponent<GameControllerScript> ().checkAllGetCurrentItem ();
 		}
 	}

@@ -49,9 +49,8 @@ public class ItemWindowScript : MonoBehaviour {
 		if (itemNoInSeries == -1) {
 			shreButton.SetActive (false);
 			bonusMesLabel.SetActive (false);
-			int tmp = gameController.GetComponent<GameControllerScript> ().numOfGetPage > GameControllerScript.MAX_PAGE ?
+			currentPage = gameController.GetComponent<GameControllerScript> ().numOfGetPage > GameControllerScript.MAX_PAGE ?
 				GameControllerScript.MAX_PAGE : gameController.GetComponent<GameControllerScript> ().numOfGetPage;
-			currentPage = tmp;
 			PageControll ();
 			itemPic.GetComponent<SpriteRenderer> ().sprite = Resources.Load<Sprite> ("Image/alien");
 			outline [0].GetComponent<UI2DSprite> ().sprite2D = Resources.Load<Sprite> ("Image/alien");
