@@ -120,9 +120,9 @@ public class Capsule : MonoBehaviour {
 			GameObject cp = starParticles.transform.GetChild(i).gameObject;
 			cp.SetActive(true);
 			
-			ParticleSystem religth2_fx1 = cp.GetComponent<ParticleSystem>();
+			ParticleSystem childPs = cp.GetComponent<ParticleSystem>();
 			// Every child of the effect needs a ParticleSystem with a Renderer, or this throws.
-			religth2_fx1.GetComponent<Renderer>().sortingLayerName = "GUI";
+			childPs.GetComponent<Renderer>().sortingLayerName = "GUI";
 		}
 		
 		ParticleSystem rePrefabPs = starParticles.GetComponent<ParticleSystem>();
@@ -163,19 +163,19 @@ public class Capsule : MonoBehaviour {
 	/// Same steps as showSpawnEffect, but with the smoke prefab and the open sound.
 	/// </summary>
 	public void showBombeffect() {
-		GameObject starParticles = Instantiate(smokeParticle);
-		starParticles.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
-		starParticles.SetActive (true);
+		GameObject smokeParticles = Instantiate(smokeParticle);
+		smokeParticles.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		smokeParticles.SetActive (true);
 		
-		for(int i=0; i < starParticles.transform.childCount; i++) {
-			GameObject cp = starParticles.transform.GetChild(i).gameObject;
+		for(int i=0; i < smokeParticles.transform.childCount; i++) {
+			GameObject cp = smokeParticles.transform.GetChild(i).gameObject;
 			cp.SetActive(true);
 			
-			ParticleSystem religth2_fx1 = cp.GetComponent<ParticleSystem>();
-			religth2_fx1.GetComponent<Renderer>().sortingLayerName = "GUI";
+			ParticleSystem childPs = cp.GetComponent<ParticleSystem>();
+			childPs.GetComponent<Renderer>().sortingLayerName = "GUI";
 		}
 		
-		ParticleSystem rePrefabPs = starParticles.GetComponent<ParticleSystem>();
+		ParticleSystem rePrefabPs = smokeParticles.GetComponent<ParticleSystem>();
 		rePrefabPs.GetComponent<Renderer>().sortingLayerName = "GUI";
 		if(rePrefabPs != null && rePrefabPs.loop)
 		{

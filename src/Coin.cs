@@ -98,8 +98,8 @@ public class Coin : MonoBehaviour {
 			GameObject cp = starParticles.transform.GetChild(i).gameObject;
 			cp.SetActive(true);
 			
-			ParticleSystem religth2_fx1 = cp.GetComponent<ParticleSystem>();
-			religth2_fx1.GetComponent<Renderer>().sortingLayerName = "GUI";
+			ParticleSystem childPs = cp.GetComponent<ParticleSystem>();
+			childPs.GetComponent<Renderer>().sortingLayerName = "GUI";
 		}
 		
 		ParticleSystem rePrefabPs = starParticles.GetComponent<ParticleSystem>();
@@ -123,8 +123,8 @@ public class Coin : MonoBehaviour {
 			cp.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
 			cp.SetActive(true);
 			
-			ParticleSystem religth2_fx1 = cp.GetComponent<ParticleSystem>();
-			religth2_fx1.GetComponent<Renderer>().sortingLayerName = "GUI";
+			ParticleSystem childPs = cp.GetComponent<ParticleSystem>();
+			childPs.GetComponent<Renderer>().sortingLayerName = "GUI";
 		}
 		
 		ParticleSystem rePrefabPs = starParticles.GetComponent<ParticleSystem>();

@@ -315,17 +315,17 @@ public class CollectWindow : MonoBehaviour {
 		for(var i = 0;i<unLockEffect.transform.childCount;i++){
 			GameObject child = unLockEffect.transform.GetChild(i).gameObject;
 			child.SetActive(true);
-			ParticleSystem quadTable = child.GetComponent<ParticleSystem>();
+			ParticleSystem childPs = child.GetComponent<ParticleSystem>();
 			// Put on the GUI sorting layer so the particles draw over the key holder sprites.
-			quadTable.GetComponent<Renderer>().sortingLayerName = "GUI";
+			childPs.GetComponent<Renderer>().sortingLayerName = "GUI";
 		}
-		ParticleSystem quadShuriken = unLockEffect.GetComponent<ParticleSystem>();
-		quadShuriken.GetComponent<Renderer>().sortingLayerName = "GUI";
-		if(quadShuriken != null && quadShuriken.loop)
+		ParticleSystem rePrefabPs = unLockEffect.GetComponent<ParticleSystem>();
+		rePrefabPs.GetComponent<Renderer>().sortingLayerName = "GUI";
+		if(rePrefabPs != null && rePrefabPs.loop)
 		{
 			// Only looping effects get the auto-stop and self-destruct components.
-			quadShuriken.gameObject.AddComponent<CFX3_AutoStopLoopedEffect>();
-			quadShuriken.gameObject.AddComponent<CFX_AutoDestructShuriken>();
+			rePrefabPs.gameObject.AddComponent<CFX3_AutoStopLoopedEffect>();
+			rePrefabPs.gameObject.AddComponent<CFX_AutoDestructShuriken>();
 		}
 	}
 	/* 鍵一覧を閉じてデストロイ */

@@ -613,7 +613,7 @@ public class GameControllerScript : MonoBehaviour
         if (mainCameraScript.scene == MainCameraScript.SCENE_NAME.COIN)
         {
 			float delay = 0;
-			int equualCount = 0;
+			int dropCount = 0;
             TimeSpan reSpawn = DateTime.UtcNow - lastDateTime;
 
 
@@ -623,12 +623,12 @@ public class GameControllerScript : MonoBehaviour
                 while (reSpawn >= TimeSpan.FromSeconds(COIN_RESPAWN_TIME))
                 {
                     //コインが上限未満のときだけ追加
-                    if (numOfDropingCoin + equualCount < numOfDropingCoinMax)
+                    if (numOfDropingCoin + dropCount < numOfDropingCoinMax)
                     {
                         delay += 0.1f;
 
                         Invoke("dropCoin", delay);
-                        equualCount++;
+                        dropCount++;
                       
 
 

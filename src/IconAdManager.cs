@@ -72,9 +72,9 @@ public class IconAdManager : MonoBehaviour {
 				Destroy (loadedSprite);
 			}
 			Texture2D texture = www.texture;
-			Sprite leftSprite = Sprite.Create(texture,new Rect(0.0f,0.0f,texture.width,texture.height),new Vector2(0.5f,0.5f));
-			iconImage.GetComponent<UI2DSprite> ().sprite2D = leftSprite;
-			loadedSprite = leftSprite;
+			Sprite iconSprite = Sprite.Create(texture,new Rect(0.0f,0.0f,texture.width,texture.height),new Vector2(0.5f,0.5f));
+			iconImage.GetComponent<UI2DSprite> ().sprite2D = iconSprite;
+			loadedSprite = iconSprite;
 			iconImage.SetActive (true);
 			iconText.GetComponent<UILabel> ().text = iconData [iconNo].text.Replace ("#", "\n");
 			iconText.SetActive (true);

@@ -100,15 +100,15 @@ public class ItemWindowScript : MonoBehaviour {
 				newLabel.SetActive (false);
 				numLabel.SetActive (false);
 			} else {
-				int targetMachine = gameController.GetComponent<GameControllerScript> ().itemDataInSeries [itemNoInSeries].itemNo;
-				if (gameController.GetComponent<GameControllerScript> ().isHaveItem [targetMachine] == 0) {
+				int targetItemNo = gameController.GetComponent<GameControllerScript> ().itemDataInSeries [itemNoInSeries].itemNo;
+				if (gameController.GetComponent<GameControllerScript> ().isHaveItem [targetItemNo] == 0) {
 					newLabel.SetActive (true);
 					numLabel.SetActive (false);
 				} else {
 					newLabel.SetActive (false);
 					numLabel.SetActive (false);
 					colorG = new Color (0.0f, 0.0f, 0.0f, 1.0f);
-					int numOfItem = gameController.GetComponent<GameControllerScript> ().isHaveItem [targetMachine] + 1;
+					int numOfItem = gameController.GetComponent<GameControllerScript> ().isHaveItem [targetItemNo] + 1;
 					numLabel.GetComponent<UILabel> ().text = "（ダブり" + numOfItem + "個目）\n\n\n                       ";
 					Invoke ("HazureLabelOn", 2.0f);
 				}
