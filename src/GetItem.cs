@@ -96,7 +96,7 @@ public class GetItem : MonoBehaviour {
 		gameController.GetComponent<GameControllerScript> ().hideNativeAD ();
 		//チュートリアル制御
 		if (gameController.GetComponent<GameControllerScript> ().tutorialStage == GameControllerScript.TUTORIAL_NAME.ITEM_DISC_SHOWING &&
-			gameController.GetComponent<GameControllerScript> ().numOfCoin < 2) {
+			gameController.GetComponent<GameControllerScript> ().numOfCoin < GameControllerScript.PLAY_COST) {
 			gameController.GetComponent<GameControllerScript> ().tutorialStageUp ();
 		}
 		mainCamera.GetComponent<MainCameraScript> ().showCompMess ();
