@@ -14,10 +14,9 @@ public class BackScript : MonoBehaviour {
 	}
 
 	public void SetBack() {
-		GameObject back;
 		// GetUpperBound(0) + 1 equals Length and the int Range excludes its maximum, so every
 		// prefab can be picked. An empty array throws.
-		back = Instantiate(backPrefab[Random.Range(0, backPrefab.GetUpperBound(0) + 1)]);
+		Instantiate(backPrefab[Random.Range(0, backPrefab.GetUpperBound(0) + 1)]);
 
 	}
 }
