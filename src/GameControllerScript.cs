@@ -151,8 +151,8 @@ public class GameControllerScript : MonoBehaviour
     
     int nextItemNo;
 
-	int[] defaultItem = {0x05, 0x00, 0x02, 0x0A, 0x03, 0x0E,
-								0x06, 0x01, 0x01, 0x0B, 0x09, 0x05, 0x04};
+	int[] defaultItem = {5, 0, 2, 10, 3, 14,
+								6, 1, 1, 11, 9, 5, 4};
 
     public int numOfCapsule;
     public int numOfGetCapsule;
